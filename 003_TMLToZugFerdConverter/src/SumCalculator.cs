@@ -1,0 +1,140 @@
+using System;
+
+namespace TMLToZugFerdConverter
+{
+    public class SumCalculator
+    {
+        public SumCalculator(TMLReader.LVInfos tml)
+        {
+            _tml = tml;
+            Calculate();
+        }
+
+        private void Calculate()
+        {
+            // Any error leaves later values at their defaults (false and 0), so callers see no
+            // charge, discount or VAT.
+            try
+            {
+                _ContainsCharge = false;
+                _ContainsDiscount = false;
+
+                //Nachlass
+                CalculateChargeAndDiscount();
+                
+                //Steuerberechnung
+                CalculateVAT();
+            }
+            catch (Exception ex) { } //Summe konnte nicht berechnet werden.
+        }
+
+        /// <summary>
+        /// Berechnet die Differenz zwischen Pauschal und Summe netto. Je nachdem ob Pauschal oder Rabatt.
+        /// Setzt die Variablen entsprechend.
+        /// </summary>
+        private void CalculateChargeAndDiscount()
+        {
+            // Nachlass takes precedence; SummePsch is only used when Nachlass is empty.
+            if (_tml.Nachlass.Length > 0)
+            {
+                CalcualteChargeAndDiscountFieldNachlass(_tml.Nachlass);
+            }
+            else if (_tml.SummePsch.Length > 0)
+            {
+                CalcualteChargeAndDiscountFieldPauschal(_tml.SummePsch);
+            }
+
+        }
+
+        private void CalcualteChargeAndDiscountFieldNachlass(string tmlNachlas)
+        {
+            decimal netto = ParseTMLString(_tml.SummeNetto);
+            bool percentGiven = ClearPercent(ref tmlNachlas);
+            decimal nachlass;
+            decimal diffValue;
+
+            if (percentGiven)
+            {
+                nachlass = ParseTMLString(tmlNachlas);
+                // Example: netto 1000 with "5%" gives a discount of 50; with "-5%" a charge of 50.
+                diffValue = Math.Abs(netto * (nachlass / 100));
+            }
+            else 
+            {
+                nachlass = ParseTMLString(tmlNachlas);
+                diffValue = Math.Abs(nachlass) ;
+            }
+
+            // Zero sets neither flag, leaving both amounts 0.
+            if (nachlass > 0)
+            {
+                _ContainsDiscount = true;
+                _discount = diffValue;
+            }
+            else if (nachlass < 0)
+            {
+                _ContainsCharge = true;
+                _charge = diffValue;
+            }
+        }
+
+        private void CalcualteChargeAndDiscountFieldPauschal(string tmlPauschal)
+        {
+            decimal pauschal = ParseTMLString(tmlPauschal);
+            decimal netto = ParseTMLString(_tml.SummeNetto);
+
+            // Equal values are treated as a charge of 0.
+            if (netto > pauschal)
+            {
+                _ContainsDiscount = true;
+                _discount = netto - pauschal;
+            }
+            else
+            {
+                _ContainsCharge = true;
+                _charge = pauschal - netto;
+            }
+        }
+
+        private void CalculateVAT()
+        {
+            string percentAsString = _tml.USt;
+            ClearPercent(ref percentAsString);
+
+            // Example: Zwischensumme 1000 and USt "19%" give 190.
+            _VatValue = ParseTMLString(_tml.Zwischensumme) * (ParseTMLString(percentAsString) / 100);
+        }
+
+        private bool ClearPercent(ref string tmlValue)
+        {
+            int num = 0;
+            // TrimEnd with an empty array trims whitespace, so "19 %" still loses its sign but
+            // keeps the inner space.
+            tmlValue = StringEx.RemoveFromEnd(tmlValue.TrimEnd(new char[] { }), "%", -1, ref num);
+            return num > 0;
+        }
+
+        public static decimal ParseTMLString(string tml)
+        {
+            decimal result;
+            // Uses the current culture; anything unparsable becomes 0 instead of throwing.
+            if (decimal.TryParse(tml, out result))
+                return result;
+
+            return 0.0m;
+        }
+
+        private TMLReader.LVInfos _tml;
+        private bool _ContainsCharge;
+        private bool _ContainsDiscount;
+        private decimal _discount;
+        private decimal _charge;
+        private decimal _VatValue;
+
+        public bool ContainsCharge { get { return _ContainsCharge; } }
+        public bool ContainsDiscount { get { return _ContainsDiscount; } }
+        public decimal Discount { get { return _discount; } }
+        public decimal Charge { get { return _charge; } }
+        public decimal VatValue { get { return _VatValue; } }
+    }
+}
