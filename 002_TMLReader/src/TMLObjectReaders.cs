@@ -103,9 +103,9 @@ namespace TMLReader
 			{
 				this.InitRTF();
 				this._rtb.Rtf = text;
-				// RichTextBox.Text separates lines with "\n" only. For example, "a\nb" becomes
-				// "a\r\nb".
-				result = this._rtb.Text.Replace("\n", "\r\n");
+				// RichTextBox.Text separates lines with "\n" only. For example, "a\nb" becomes "a",
+				// Environment.NewLine, "b".
+				result = this._rtb.Text.Replace("\n", Environment.NewLine);
 			}
 			else {
 				result = text;
