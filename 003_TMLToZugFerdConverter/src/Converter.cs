@@ -40,7 +40,8 @@ namespace TMLToZugFerdConverter
 
         /// <summary>
         /// Joins the non-empty name lines with line breaks, e.g. Name1 "Bau GmbH" and Name3 "Nord"
-        /// give "Bau GmbH\r\nNord". A null company or any exception gives an empty string.
+        /// give "Bau GmbH", Environment.NewLine and "Nord". A null company or any exception gives an
+        /// empty string.
         /// </summary>
         protected virtual string GetTradePartyName(Firma company)
         {
@@ -54,9 +55,9 @@ namespace TMLToZugFerdConverter
                 name.AppendNotEmptyLine(company.Name2);
                 name.AppendNotEmptyLine(company.Name3);
                 name.AppendNotEmptyLine(company.Name4);
-                // The last appended line ends in a line break, so it is trimmed here so the name
-                // does not end with an empty line.
-                string result = name.ToString().RemoveFromEnd("\r\n");
+                // The last appended line ends in Environment.NewLine, so it is trimmed here so the
+                // name does not end with an empty line.
+                string result = name.ToString().RemoveFromEnd(Environment.NewLine);
                 return result;
             }
             catch (Exception ex)

@@ -2,14 +2,14 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace TMLToZugFerdConverter
 {
-    public sealed class StringEx
+    public static class StringEx
     {
-		public static string RemoveFromEnd(string value, string toRemove)
+		public static string RemoveFromEnd(this string value, string toRemove)
 		{
 			return StringEx.RemoveFromEnd(value, toRemove, -1);
 		}
 
-		public static string RemoveFromEnd(string value, string toRemove, int maxReplacementsCount)
+		public static string RemoveFromEnd(this string value, string toRemove, int maxReplacementsCount)
 		{
 			int num = 0;
 			return StringEx.RemoveFromEnd(value, toRemove, maxReplacementsCount, ref num);
