@@ -92,7 +92,9 @@ namespace java.math
 			else
 				mantissa |= 1L << 52;
 			exponent -= 1075;
-			while (mantissa != 0 && (mantissa & 1) == 0 && exponent < 0)
+			if (mantissa == 0)
+				return;
+			while ((mantissa & 1) == 0 && exponent < 0)
 			{
 				mantissa >>= 1;
 				exponent++;
