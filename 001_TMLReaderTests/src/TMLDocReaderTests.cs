@@ -72,19 +72,17 @@ namespace TMLReaderTests
         public void ReadTMLFile_Crash_NoCrash()
         {
             var filePath = TestFilePath("D749.tml");
-            if (File.Exists(filePath))
-            {
-                // Replaces the field that initialization filled. This test therefore counts the
-                // positions of D749.tml, not those of Beispiel-LV_Rechnung.tml.
-                _BeispielLVRechnungDocReader = new TMLDocReader(filePath);
-                // The return value is ignored because this test only needs the call to finish
-                // without throwing. The count below is the only check on the result.
-                _BeispielLVRechnungDocReader.ReadTMLFile();
-            }
+            Assert.IsTrue(File.Exists(filePath), filePath);
+            // Replaces the field that initialization filled. This test therefore counts the
+            // positions of D749.tml, not those of Beispiel-LV_Rechnung.tml.
+            _BeispielLVRechnungDocReader = new TMLDocReader(filePath);
+            // The return value is ignored because this test only needs the call to finish
+            // without throwing. The count and the Menge below check the result.
+            _BeispielLVRechnungDocReader.ReadTMLFile();
 
-            // If D749.tml is missing, the assert checks the field left by initialization, so the
-            // test can pass without reading D749.tml at all.
             Assert.AreEqual(26, _BeispielLVRechnungDocReader.LVPosList.Count);
+            // Menge stands directly after the skipped type="0" element.
+            Assert.AreEqual("1,000", _BeispielLVRechnungDocReader.LVPosList[1].Menge);
         }
 
         /// <summary>

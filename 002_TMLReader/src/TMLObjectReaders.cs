@@ -51,6 +51,11 @@ namespace TMLReader
 					}
 				}
 			}
+			if (this._rtb != null)
+			{
+				this._rtb.Dispose();
+				this._rtb = null;
+			}
 		}
 		
 		/// <summary>
@@ -115,7 +120,7 @@ namespace TMLReader
 		
 		/// <summary>
 		/// One RichTextBox is created on first use and reused for every later RTF text this reader
-		/// converts.
+		/// converts, until Read disposes of it at the element's end.
 		/// </summary>
 		private void InitRTF()
 		{
@@ -396,7 +401,7 @@ namespace TMLReader
 			{
 				if ((Operators.CompareString(reader.GetAttribute("type"), "0", false) == 0))
 				{
-					reader.Skip();
+					reader.ReadSubtree().Close();
 				}
 				return;
 			}
@@ -456,7 +461,9 @@ namespace TMLReader
 			}
 			else if ((Operators.CompareString(reader.GetAttribute("type"), "0", false) == 0))
 			{
-				reader.Skip();
+				// Leaves the reader on the element's end tag (or on an empty element), so the
+				// caller's Read moves on to the next sibling and drops nothing.
+				reader.ReadSubtree().Close();
 			}
 		}
 	}
