@@ -1,4 +1,4 @@
-// Stand-in for the members of Apache BVal that 004_orgapachebval's privileged actions call:
+// Stand-in for the members of Apache BVal that orgapachebval's privileged actions call:
 // the reflective lookups behind them, done with .NET reflection.
 using System;
 using System.Reflection;
