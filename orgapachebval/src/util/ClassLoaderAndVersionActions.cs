@@ -13,20 +13,20 @@ namespace org.apache.bval.util
 	internal sealed class ClassLoaderAction : java.lang.Object, java.security.PrivilegedAction
 	{
         [Modifiers(Modifiers.Private | Modifiers.Final)]
-        private java.lang.Class AType;
+        private java.lang.Class type;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal ClassLoaderAction(java.lang.Class obj0)
+		internal ClassLoaderAction(java.lang.Class type)
 		{
-			AType = obj0;
+			this.type = type;
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object run()
         {
-            // The result is returned unchanged from PropertyAccess.uhe, so a null from it passes
-            // through.
-            return PropertyAccess.uhe(AType);
+            // The result is returned unchanged from PropertyAccess.getClassLoader, so a null from it
+            // passes through.
+            return PropertyAccess.getClassLoader(type);
         }
 	}
 
@@ -39,12 +39,12 @@ namespace org.apache.bval.util
 	internal sealed class VersionLookupAction : java.lang.Object, java.security.PrivilegedAction
 	{
         [Modifiers(Modifiers.Private | Modifiers.Final)]
-        private string AString;
+        private string key;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal VersionLookupAction(string obj0)
+		internal VersionLookupAction(string key)
 		{
-			AString = obj0;
+			this.key = key;
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -52,7 +52,7 @@ namespace org.apache.bval.util
         {
             // The key is stored once and never changed, so repeated run() calls look up the same
             // key.
-            return BValVersion.ugb(AString);
+            return BValVersion.getSystemProperty(key);
         }
 	}
 }

@@ -29,9 +29,9 @@ namespace org.apache.bval.jsr
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public global::System.Object run()
 		{
-			// The lookup is delegated to BeanDescriptorImpl.fvi with exactly the three values
-			// captured at construction.
-			return global::org.apache.bval.jsr.BeanDescriptorImpl.fvi(this.declaringClass, this.methodName, this.parameterTypes);
+			// The lookup is delegated to BeanDescriptorImpl.getDeclaredMethod with exactly the three
+			// values captured at construction.
+			return global::org.apache.bval.jsr.BeanDescriptorImpl.getDeclaredMethod(this.declaringClass, this.methodName, this.parameterTypes);
 		}
 	}
 	/// <summary>
@@ -56,9 +56,9 @@ namespace org.apache.bval.jsr
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public global::System.Object run()
 		{
-			// Delegates to ApacheValidatorFactory.fum with the captured class and parameter types;
-			// no method name is needed for a constructor.
-			return global::org.apache.bval.jsr.ApacheValidatorFactory.fum(this.declaringClass, this.parameterTypes);
+			// Delegates to ApacheValidatorFactory.getDeclaredConstructor with the captured class and
+			// parameter types; no method name is needed for a constructor.
+			return global::org.apache.bval.jsr.ApacheValidatorFactory.getDeclaredConstructor(this.declaringClass, this.parameterTypes);
 		}
 	}
 }
