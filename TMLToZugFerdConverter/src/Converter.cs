@@ -3,8 +3,6 @@ using java.math;
 using java.util;
 using TMLReader;
 using System.Text;
-using Microsoft.VisualBasic;
-using Microsoft.VisualBasic.CompilerServices;
 namespace TMLToZugFerdConverter
 {
     public abstract class Converter
@@ -254,7 +252,7 @@ namespace TMLToZugFerdConverter
             {
                 code = com.neovisionaries.i18n.CurrencyCode.getByCodeIgnoreCase(tmlCurrency);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
 
@@ -265,7 +263,7 @@ namespace TMLToZugFerdConverter
             {
                 code = com.neovisionaries.i18n.CurrencyCode.valueOf(tmlCurrency);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
 
@@ -275,9 +273,9 @@ namespace TMLToZugFerdConverter
             try
             {
                 // Here a country such as "DE" resolves to that country's currency.
-                code = (com.neovisionaries.i18n.CurrencyCode)(object)com.neovisionaries.i18n.CurrencyCode.getByCountryIgnoreCase(tmlCurrency);
+                code = com.neovisionaries.i18n.CurrencyCode.getByCountryIgnoreCase(tmlCurrency);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
 
@@ -355,7 +353,7 @@ namespace TMLToZugFerdConverter
                     return new io.konik.zugferd.unqualified.ZfDateDay(helpCal.getTime());
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
 
@@ -393,7 +391,7 @@ namespace TMLToZugFerdConverter
             {
                 code = com.neovisionaries.i18n.CountryCode.valueOf(tmlCountry);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
 
@@ -404,7 +402,7 @@ namespace TMLToZugFerdConverter
             {
                 code = com.neovisionaries.i18n.CountryCode.getByCodeIgnoreCase(tmlCountry);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
 
@@ -430,8 +428,8 @@ namespace TMLToZugFerdConverter
         /// </summary>
         protected virtual bool CanAddPos(LVPos Position)
         {
-            string f = Position.Art;
-            if (f == "LO" | f == "NG" | f == "GG" | f == "AG" | f == "VR" | f == "H")
+            string art = Position.Art;
+            if (art == "LO" | art == "NG" | art == "GG" | art == "AG" | art == "VR" | art == "H")
                 return false;
             if (Position.SB == null)
                 return false;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.VisualBasic.CompilerServices;
 using TMLReader;
 using io.konik.zugferd;
 using io.konik.zugferd.entity;
@@ -53,11 +52,9 @@ namespace TMLToZugFerdConverter
 				Invoice.setTrade(trade);
 				result = true;
 			}
-			catch (Exception exception1)
+			catch (Exception)
 			{
-				ProjectData.SetProjectError(exception1);
 				result = false;
-				ProjectData.ClearProjectError();
 			}
 			return result;
         }
@@ -87,31 +84,23 @@ namespace TMLToZugFerdConverter
             }
         }
 
-        protected void ConvertItems(Trade _trade)
+        protected void ConvertItems(Trade trade)
         {
-			Item item;
-
-			using (List<LVPos>.Enumerator enumerator = _tmlReader.LVPosList.GetEnumerator())
+			foreach (LVPos current in _tmlReader.LVPosList)
 			{
-				while (enumerator.MoveNext())
+				// Positions rejected by CanAddPos (e.g. headings or text-only lines, depending
+				// on its rules) produce no item.
+				if (CanAddPos(current))
 				{
-					LVPos current = enumerator.Current;
-					// Positions rejected by CanAddPos (e.g. headings or text-only lines, depending
-					// on its rules) produce no item.
-					if (CanAddPos(current))
-					{
-						item = new Item();
-						Item item1 = item;
-						item1.setProduct(new Product().setName(current.Kurztext).setDescription(current.Langtext));
-						// GetAgreement returns null on any conversion error, so an item can be
-						// added without prices.
-						item1.setAgreement(GetAgreement(current));
-						item1.setPosition(new PositionDocument(current.OZ));
-						item1.setDelivery(new SpecifiedDelivery(new Quantity(ConvertTMLDecimal(current.Menge), ConvertUnit(current.Einheit))));
-						_trade.addItem(item);
-					}
+					Item item = new Item();
+					item.setProduct(new Product().setName(current.Kurztext).setDescription(current.Langtext));
+					// GetAgreement returns null on any conversion error, so an item can be
+					// added without prices.
+					item.setAgreement(GetAgreement(current));
+					item.setPosition(new PositionDocument(current.OZ));
+					item.setDelivery(new SpecifiedDelivery(new Quantity(ConvertTMLDecimal(current.Menge), ConvertUnit(current.Einheit))));
+					trade.addItem(item);
 				}
-
 			}
         }
 
@@ -127,10 +116,8 @@ namespace TMLToZugFerdConverter
 				_agreement.setGrossPrice(new GrossPrice(new Amount(ConvertTMLDecimal(Position.GB), _ReCurrency)));
 				return _agreement;
 			}
-			catch (Exception exception1)
+			catch (Exception)
 			{
-				ProjectData.SetProjectError(exception1);
-				ProjectData.ClearProjectError();
 				return null;
 			}
         }
@@ -138,14 +125,13 @@ namespace TMLToZugFerdConverter
         protected global::io.konik.zugferd.entity.Header ConvertHeader()
         {
             global::io.konik.zugferd.entity.Header header = new global::io.konik.zugferd.entity.Header();
-            global::io.konik.zugferd.entity.Header _header = header;
-            _header.setInvoiceNumber(_tmlReader.ReInfos.ReNr);
+            header.setInvoiceNumber(_tmlReader.ReInfos.ReNr);
             // Always document type 380 (commercial invoice), whatever ReTyp says; ReTyp only sets
             // the name.
-            _header.setCode(global::io.konik.zugferd.unece.codes.DocumentCode._380);
-            _header.setIssued(ConvertTMLDate(_tmlReader.ReInfos.ReDatum));
-            _header.setName(ConvertTMLReTyp(_tmlReader.ReInfos.ReTyp));
-            _header.addNote(new Note[] { new Note("Generiert durch den ZUGFeRD-Konverter.") });
+            header.setCode(global::io.konik.zugferd.unece.codes.DocumentCode._380);
+            header.setIssued(ConvertTMLDate(_tmlReader.ReInfos.ReDatum));
+            header.setName(ConvertTMLReTyp(_tmlReader.ReInfos.ReTyp));
+            header.addNote(new Note[] { new Note("Generiert durch den ZUGFeRD-Konverter.") });
 
             return header;
         }
@@ -156,51 +142,48 @@ namespace TMLToZugFerdConverter
             // as given in LVInfos, so they are not cross-checked against each other.
             SumCalculator sumcalc = new SumCalculator(_tmlReader.LVInfos);
             Settlement settlement = new Settlement();
-            Settlement _settlement = settlement;
-            _settlement.addTradeTax(new TradeTax().setCalculated(GetAmount(sumcalc.VatValue)).setType(TaxCode.VAT).setBasis(GetAmount(_tmlReader.LVInfos.Zwischensumme)).setPercentage(ConvertTMLDecimal(_tmlReader.LVInfos.USt)));
+            settlement.addTradeTax(new TradeTax().setCalculated(GetAmount(sumcalc.VatValue)).setType(TaxCode.VAT).setBasis(GetAmount(_tmlReader.LVInfos.Zwischensumme)).setPercentage(ConvertTMLDecimal(_tmlReader.LVInfos.USt)));
 
-            _settlement.setCurrency(_ReCurrency);
-            _settlement.setPaymentReference(_tmlReader.ReInfos.ReNr);
+            settlement.setCurrency(_ReCurrency);
+            settlement.setPaymentReference(_tmlReader.ReInfos.ReNr);
 
             // An empty list is returned when no cash discount is given, so no payment term is
             // written at all.
             foreach (PaymentTerm pterm in GetPaymentTerms())
             {
-                _settlement.addPaymentTerm(pterm);
+                settlement.addPaymentTerm(pterm);
             }
 
             // One PaymentMeans per seller bank entry; none if the seller has no bank.
             foreach (Bank bank in _tmlReader.AN.Bank)
             {
                 PaymentMeans paymentInfo = new PaymentMeans();
-                PaymentMeans _paymentInfo = paymentInfo;
-                _paymentInfo.setPayeeAccount(new CreditorFinancialAccount(bank.IBAN).setProprietaryId(bank.KontoNr));
+                paymentInfo.setPayeeAccount(new CreditorFinancialAccount(bank.IBAN).setProprietaryId(bank.KontoNr));
 
-                _paymentInfo.setPayeeInstitution(new FinancialInstitution(bank.BIC).setGermanBankleitzahl(bank.BLZ).setName(bank.Bezeichnung));
+                paymentInfo.setPayeeInstitution(new FinancialInstitution(bank.BIC).setGermanBankleitzahl(bank.BLZ).setName(bank.Bezeichnung));
 
-                _settlement.addPaymentMeans(paymentInfo);
+                settlement.addPaymentMeans(paymentInfo);
             }
 
             MonetarySummation summation = new MonetarySummation();
-            MonetarySummation _m = summation;
-            _m.setLineTotal(GetAmount(_tmlReader.LVInfos.SummeNetto));
-            _m.setChargeTotal(GetAmount(sumcalc.Charge));
-            _m.setAllowanceTotal(GetAmount(sumcalc.Discount));
+            summation.setLineTotal(GetAmount(_tmlReader.LVInfos.SummeNetto));
+            summation.setChargeTotal(GetAmount(sumcalc.Charge));
+            summation.setAllowanceTotal(GetAmount(sumcalc.Discount));
 
-            _m.setTaxBasisTotal(GetAmount(_tmlReader.LVInfos.Zwischensumme));
-            _m.setTaxTotal(GetAmount(sumcalc.VatValue));
-            _m.setGrandTotal(GetAmount(_tmlReader.LVInfos.BruttoSumme));
+            summation.setTaxBasisTotal(GetAmount(_tmlReader.LVInfos.Zwischensumme));
+            summation.setTaxTotal(GetAmount(sumcalc.VatValue));
+            summation.setGrandTotal(GetAmount(_tmlReader.LVInfos.BruttoSumme));
 
             // Only invoice types "2" and "6" get prepaid and due amounts from the down payments.
             switch (_tmlReader.ReInfos.ReTyp)
             {
                 case "2":
                 case "6":
-                    SetPrepaid(_m);
+                    SetPrepaid(summation);
                     break;
             }
 
-            _settlement.setMonetarySummation(summation);
+            settlement.setMonetarySummation(summation);
 
             return settlement;
         }
@@ -257,17 +240,11 @@ namespace TMLToZugFerdConverter
                     monetarySum.setTotalPrepaid(GetAmount(total));
                     monetarySum.setDuePayable(GetAmount(due));
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ProjectData.SetProjectError(exception1);
-                    Exception exception;
-                    exception = exception1;
-
                     // The error is only written to the console; the summation then has no prepaid
                     // values.
                     Console.WriteLine(exception.Message);
-
-                    ProjectData.ClearProjectError();
                 }
             }
         }
@@ -292,31 +269,28 @@ namespace TMLToZugFerdConverter
             return new Amount(tmlValue, _ReCurrency);
         }
 
-        protected void ConvertTradeParty(TradeParty party, Firma TMLObject, bool TaxRegistrationIsRequired)
+        protected void ConvertTradeParty(TradeParty party, Firma company, bool TaxRegistrationIsRequired)
         {
 			try
 			{
-				string asName = GetTradePartyName(TMLObject);
+				string name = GetTradePartyName(company);
 
-				TradeParty tradeParty = party;
-				// The null check only covers PLZ; a null TMLObject throws on the next access and
+				// The null check only covers PLZ; a null company throws on the next access and
 				// the catch below leaves the party empty.
-				tradeParty.setAddress(new Address(TMLObject == null ? string.Empty : TMLObject.PLZ, TMLObject.Strasse, TMLObject.Ort, ConvertCountry(TMLObject.Land)));
-				tradeParty.setName(asName);
+				party.setAddress(new Address(company == null ? string.Empty : company.PLZ, company.Strasse, company.Ort, ConvertCountry(company.Land)));
+				party.setName(name);
 
 				// Non-short-circuit OR: UStIdent.Length is evaluated even when registration is
 				// required, and a required but empty ID is still added.
-				if (TaxRegistrationIsRequired | TMLObject.UStIdent.Length > 0)
+				if (TaxRegistrationIsRequired | company.UStIdent.Length > 0)
 				{
-					tradeParty.addTaxRegistrations(new TaxRegistration[] { new TaxRegistration(TMLObject.UStIdent, Reference.VA) });
+					party.addTaxRegistrations(new TaxRegistration[] { new TaxRegistration(company.UStIdent, Reference.VA) });
 				}
 
 			}
 
-			catch (Exception exception1)
+			catch (Exception)
 			{
-				ProjectData.SetProjectError(exception1);
-				ProjectData.ClearProjectError();
 			}
         }
 
@@ -330,18 +304,13 @@ namespace TMLToZugFerdConverter
 				ConvertTradeParty(tradePartyAG, _tmlReader.AG, false);
 				ConvertTradeParty(tradePartyAN, _tmlReader.AN, true);
 
-				global::io.konik.zugferd.entity.trade.Agreement _agreement = agreement;
-				_agreement.setBuyer(tradePartyAG);
-				_agreement.setSeller(tradePartyAN);
+				agreement.setBuyer(tradePartyAG);
+				agreement.setSeller(tradePartyAN);
 
             }
             catch(Exception ex)
             {
-				ProjectData.SetProjectError(ex);
-
 				Console.WriteLine("Fehler: " + ex.Message);
-				ProjectData.ClearProjectError();
-
 			}
             return agreement;
         }
