@@ -1,5 +1,3 @@
-using Microsoft.VisualBasic.CompilerServices;
-
 namespace TMLToZugFerdConverter
 {
     public static class StringEx
@@ -11,8 +9,8 @@ namespace TMLToZugFerdConverter
 
 		public static string RemoveFromEnd(this string value, string toRemove, int maxReplacementsCount)
 		{
-			int num = 0;
-			return StringEx.RemoveFromEnd(value, toRemove, maxReplacementsCount, ref num);
+			int replacementsMade = 0;
+			return StringEx.RemoveFromEnd(value, toRemove, maxReplacementsCount, ref replacementsMade);
 		}
 
 		/// <summary>
@@ -21,42 +19,36 @@ namespace TMLToZugFerdConverter
 		/// </summary>
 		public static string RemoveFromEnd(string value, string toRemove, int maxReplacementsCount, ref int ReplacementsMade)
 		{
-			string left;
 			if (maxReplacementsCount == 0)
 			{
-				left = value;
-				return left;
+				return value;
 			}
 			int length = toRemove.Length;
 			// ReplacementsMade is left untouched on this path and on the zero path.
 			if (value.Length < length)
 			{
-				left = value;
+				return value;
 			}
 			else
 			{
 				ReplacementsMade = 0;
 				// Ordinal, case-sensitive comparison of the tail with toRemove.
-				while (!(Operators.CompareString(value.Substring(value.Length - length), toRemove, false) != 0))
+				while (value.Substring(value.Length - length) == toRemove)
 				{
-					value = value.Substring(0, checked(value.Length - length));
-					ReplacementsMade = checked(ReplacementsMade + 1);
+					value = value.Substring(0, value.Length - length);
+					ReplacementsMade++;
 					if ((maxReplacementsCount >= 0) && (ReplacementsMade >= maxReplacementsCount))
 					{
-						left = value;
-						return left;
+						return value;
 					}
 					// Stops before Substring would get a negative start.
 					if (value.Length < length)
 					{
-						left = value;
-						return left;
+						return value;
 					}
 				}
-
-				left = value;
 			}
-			return left;
+			return value;
 		}
     }
 }

@@ -25,7 +25,7 @@ namespace TMLToZugFerdConverter
                 //Steuerberechnung
                 CalculateVAT();
             }
-            catch (Exception ex) { } //Summe konnte nicht berechnet werden.
+            catch (Exception) { } //Summe konnte nicht berechnet werden.
         }
 
         /// <summary>
@@ -37,31 +37,31 @@ namespace TMLToZugFerdConverter
             // Nachlass takes precedence; SummePsch is only used when Nachlass is empty.
             if (_tml.Nachlass.Length > 0)
             {
-                CalcualteChargeAndDiscountFieldNachlass(_tml.Nachlass);
+                CalculateChargeAndDiscountFieldNachlass(_tml.Nachlass);
             }
             else if (_tml.SummePsch.Length > 0)
             {
-                CalcualteChargeAndDiscountFieldPauschal(_tml.SummePsch);
+                CalculateChargeAndDiscountFieldPauschal(_tml.SummePsch);
             }
 
         }
 
-        private void CalcualteChargeAndDiscountFieldNachlass(string tmlNachlas)
+        private void CalculateChargeAndDiscountFieldNachlass(string tmlNachlass)
         {
             decimal netto = ParseTMLString(_tml.SummeNetto);
-            bool percentGiven = ClearPercent(ref tmlNachlas);
+            bool percentGiven = ClearPercent(ref tmlNachlass);
             decimal nachlass;
             decimal diffValue;
 
             if (percentGiven)
             {
-                nachlass = ParseTMLString(tmlNachlas);
+                nachlass = ParseTMLString(tmlNachlass);
                 // Example: netto 1000 with "5%" gives a discount of 50; with "-5%" a charge of 50.
                 diffValue = Math.Abs(netto * (nachlass / 100));
             }
             else 
             {
-                nachlass = ParseTMLString(tmlNachlas);
+                nachlass = ParseTMLString(tmlNachlass);
                 diffValue = Math.Abs(nachlass) ;
             }
 
@@ -78,7 +78,7 @@ namespace TMLToZugFerdConverter
             }
         }
 
-        private void CalcualteChargeAndDiscountFieldPauschal(string tmlPauschal)
+        private void CalculateChargeAndDiscountFieldPauschal(string tmlPauschal)
         {
             decimal pauschal = ParseTMLString(tmlPauschal);
             decimal netto = ParseTMLString(_tml.SummeNetto);
@@ -107,11 +107,11 @@ namespace TMLToZugFerdConverter
 
         private bool ClearPercent(ref string tmlValue)
         {
-            int num = 0;
+            int removedCount = 0;
             // TrimEnd with an empty array trims whitespace, so "19 %" still loses its sign but
             // keeps the inner space.
-            tmlValue = StringEx.RemoveFromEnd(tmlValue.TrimEnd(new char[] { }), "%", -1, ref num);
-            return num > 0;
+            tmlValue = StringEx.RemoveFromEnd(tmlValue.TrimEnd(new char[] { }), "%", -1, ref removedCount);
+            return removedCount > 0;
         }
 
         public static decimal ParseTMLString(string tml)
