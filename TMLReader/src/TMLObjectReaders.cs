@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Microsoft.VisualBasic.CompilerServices;
 
 namespace TMLReader
 {
@@ -44,7 +43,7 @@ namespace TMLReader
 				else {
 					if (reader.NodeType == XmlNodeType.EndElement)
 					{
-						if (Operators.CompareString(reader.Name, name, false) == 0)
+						if (reader.Name == name)
 						{
 							break;
 						}
@@ -70,31 +69,28 @@ namespace TMLReader
 		/// </summary>
 		protected string ReadText(XmlReader reader)
 		{
-			string text;
 			if (reader.NodeType != XmlNodeType.Element || reader.IsEmptyElement)
 			{
-				text = "";
+				return "";
 			}
 			else {
 				reader.Read();
-				string text2 = "";
+				string text = "";
 				// Only a plain text node gives a value. CDATA, whitespace or a child element as
 				// the first node gives "".
 				switch (reader.NodeType)
 				{
 					case XmlNodeType.Text:
-						text2 = reader.Value;
+						text = reader.Value;
 						// Undoes a second level of escaping. For example, text stored as "A
 						// &amp;amp; B" arrives here as "A &amp; B" and becomes "A & B".
-						text2 = text2.Replace("&amp;", "&");
+						text = text.Replace("&amp;", "&");
 						break;
 					case XmlNodeType.EndElement:
-						text = "";
-						return text;
+						return "";
 				}
-				text = text2;
+				return text;
 			}
-			return text;
 		}
 		
 		/// <summary>
@@ -140,9 +136,8 @@ namespace TMLReader
 		}
 		protected override void OnElementFound (XmlReader reader)
 		{
-			string name = reader.Name;
-			string elementName;
-			if ((elementName = name) == null)
+			string elementName = reader.Name;
+			if (elementName == null)
 			{
 				return;
 			}
@@ -207,9 +202,8 @@ namespace TMLReader
 		}
 		protected override void OnElementFound (XmlReader reader)
 		{
-			string name = reader.Name;
-			string elementName;
-			if ((elementName = name) == null)
+			string elementName = reader.Name;
+			if (elementName == null)
 			{
 				return;
 			}
@@ -241,9 +235,8 @@ namespace TMLReader
 		}
 		protected override void OnElementFound (XmlReader reader)
 		{
-			string name = reader.Name;
-			string elementName;
-			if ((elementName = name) == null)
+			string elementName = reader.Name;
+			if (elementName == null)
 			{
 				return;
 			}
@@ -283,9 +276,8 @@ namespace TMLReader
 		}
 		protected override void OnElementFound (XmlReader reader)
 		{
-			string name = reader.Name;
-			string elementName;
-			if ((elementName = name) == null)
+			string elementName = reader.Name;
+			if (elementName == null)
 			{
 				return;
 			}
@@ -349,9 +341,8 @@ namespace TMLReader
 		}
 		protected override void OnElementFound(XmlReader reader)
 		{
-			string name = reader.Name;
-			string elementName;
-			if ((elementName = name) == null)
+			string elementName = reader.Name;
+			if (elementName == null)
 			{
 				return;
 			}
@@ -395,11 +386,10 @@ namespace TMLReader
 		}
 		protected override void OnElementFound (XmlReader reader)
 		{
-			string name = reader.Name;
-			string elementName;
-			if ((elementName = name) == null)
+			string elementName = reader.Name;
+			if (elementName == null)
 			{
-				if ((Operators.CompareString(reader.GetAttribute("type"), "0", false) == 0))
+				if ((reader.GetAttribute("type") == "0"))
 				{
 					reader.ReadSubtree().Close();
 				}
@@ -459,7 +449,7 @@ namespace TMLReader
 				TMLObjectReaderLVPos childReader = new TMLObjectReaderLVPos(childPos, this._ListOfLVPos);
 				childReader.Read(reader);
 			}
-			else if ((Operators.CompareString(reader.GetAttribute("type"), "0", false) == 0))
+			else if ((reader.GetAttribute("type") == "0"))
 			{
 				// Leaves the reader on the element's end tag (or on an empty element), so the
 				// caller's Read moves on to the next sibling and drops nothing.

@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using TMLReader;
 using System.IO;
-using Microsoft.VisualBasic.CompilerServices;
 
 namespace TMLReaderTests
 {
